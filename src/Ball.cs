@@ -70,6 +70,15 @@ public class Ball : MonoBehaviour
 	}
 
 
+	/// <summary>
+	/// The only trigger is the out-of-bounds area below the ring.
+	/// </summary>
+	void OnTriggerEnter2D(Collider2D other)
+	{
+		LevelController.Instance.BallOutOfBounds();
+	}
+
+
 	public void Hide()
 	{
 		GetComponent<CircleCollider2D>().enabled = false;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using XMLData;
+using static XMLData;
 
 public class Brick : MonoBehaviour 
 {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using XMLData;
+using static XMLData;
 
 public class BrickSpawner : MonoBehaviour 
 {

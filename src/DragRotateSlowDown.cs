@@ -39,7 +39,7 @@ public class DragRotateSlowDown : MonoBehaviour
 		
 		// Input within 80 scaled pixels of the center is ignored entirely, including release, so
 		// isTouching stays set.
-		float distFromRotator = Vector2.Distance(Camera.main.WorldToScreenPoint(transform.position), Input.mousePosition) * SimpleFramework.GameModel.ResScale(1080, 1920);
+		float distFromRotator = Vector2.Distance(Camera.main.WorldToScreenPoint(transform.position), Input.mousePosition) * SwipeGesture.ResScale(1080, 1920);
 
 		prevRotation = transform.rotation;
 		if(Game.Controller.GameState != GameState.LEVEL || distFromRotator < 80)

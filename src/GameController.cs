@@ -66,6 +66,7 @@ public class GameController : SimpleFrameworkGameController
 		LanguageManager.Instance.ChangeLanguage(SupportedSystemLanguage());
 		// Setting the state tells every subscriber to show the start screen.
 		Game.Controller.GameState = GameState.START;
+		LoadScene("Game");
 
 		if (GameModel.Instance.PRBuild == false)
 			StartCoroutine(RequestBanner(1.2f));

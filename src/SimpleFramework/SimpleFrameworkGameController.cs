@@ -1,5 +1,7 @@
 using UnityEngine;
 using System.Collections;
+using System.IO;
+using System.Xml.Serialization;
 
 namespace SimpleFramework
 {
@@ -90,6 +92,10 @@ namespace SimpleFramework
 				GameModel.deviceNativeHeight = Screen.width;
 				GameModel.deviceNativeWidth = Screen.height;
 			}
+
+			// The store link and the share buttons read these settings.
+			TextAsset appSettingsFile = Resources.Load("AppSettings", typeof(TextAsset)) as TextAsset;
+			Game.appSettings = new XmlSerializer(typeof(AppSettings)).Deserialize(new StringReader(appSettingsFile.ToString())) as AppSettings;
 		}
 		
 		
@@ -123,8 +129,7 @@ namespace SimpleFramework
 		}
 		
 		/// <summary>
-		/// Guarded by isLoadingLevel, which LoadSceneAsync never resets, so after the first call
-		/// later LoadLevel calls are ignored.
+		/// Ignored while a level load is running; LoadSceneAsync clears the flag when it finishes.
 		/// </summary>
 		public void LoadLevel(string sceneName, int effectIndex = -1)
 		{
@@ -194,6 +199,7 @@ namespace SimpleFramework
 			}
 				
 			isLoadingScene = false;
+			isLoadingLevel = false;
 			GameModel.userInputEnabled = true;
 			// Any pause flag is cleared after a load, but Time.timeScale is left as it was.
 			GameModel.isPaused = false;

@@ -26,6 +26,9 @@ namespace UnityEngine
 		static string pendingScene;
 		static AsyncOperation pendingOperation;
 
+		/// <summary>The objects in the scenes, in the order they were made.</summary>
+		public static GameObject[] Objects { get { return objects.ToArray(); } }
+
 		public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
 
 		internal static AsyncOperation Load(string name)

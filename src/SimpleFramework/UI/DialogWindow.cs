@@ -11,7 +11,7 @@ namespace SimpleFramework.UI
 	/// Modal dialog on a Canvas: Show fills a title and pooled buttons, and a pointer release
 	/// reports the tapped button's choice and then hides the dialog.
 	/// </summary>
-	public class DialogWindow : BaseClass
+	public class DialogWindow : BaseClass, IPointerDownHandler, IPointerUpHandler
 	{
 		public GUIButton background;
 		public GameObject prefabButton;

@@ -1,0 +1,4 @@
+public interface ISceneTransitionEffect
+{
+	float AnimateOutTime { get; set; }
+}

@@ -1,0 +1,10 @@
+namespace SimpleFramework.UI
+{
+	public enum DialogWindowChoice
+	{
+		OK,
+		CANCEL,
+		YES,
+		NO
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace SimpleFramework.UI
+{
+	public class GUIButton : MonoBehaviour
+	{
+	}
+}
