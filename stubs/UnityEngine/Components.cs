@@ -7,7 +7,6 @@ namespace UnityEngine
 	public sealed class Camera : Behaviour
 	{
 		public Color backgroundColor;
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
 
 		/// <summary>The first active camera.</summary>
@@ -72,8 +71,7 @@ namespace UnityEngine
 	public sealed class ParticleSystem : Component
 	{
 		public Color startColor = Color.white;
-		public bool isStopped;
-		public void Stop() { isStopped = true; }
+		public void Stop() { }
 		public void Simulate(float t, bool withChildren, bool restart) { }
 	}
 
