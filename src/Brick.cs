@@ -51,6 +51,10 @@ public class Brick : MonoBehaviour
 			sr.color = new Color(1,1,1,0.25f);
 			active = false;
 			LevelController.Instance.activeBricks--;
+			if(lightOutCountCoroutine != null)
+			{
+				StopCoroutine(lightOutCountCoroutine);
+			}
 		}
 
 
