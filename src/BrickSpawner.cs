@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using static XMLData;
 
 public class BrickSpawner : MonoBehaviour 
@@ -32,11 +33,11 @@ public class BrickSpawner : MonoBehaviour
 
 			if(radiusRange.Length > 1)
 			{
-				radius = UnityEngine.Random.Range(float.Parse(radiusRange[0]), float.Parse(radiusRange[1]));
+				radius = UnityEngine.Random.Range(float.Parse(radiusRange[0], CultureInfo.InvariantCulture), float.Parse(radiusRange[1], CultureInfo.InvariantCulture));
 			}
 			else
 			{
-				radius = float.Parse(radiusRange[0]);
+				radius = float.Parse(radiusRange[0], CultureInfo.InvariantCulture);
 			}
 
 
@@ -56,20 +57,20 @@ public class BrickSpawner : MonoBehaviour
 
 			if(lenRange.Length > 1)
 			{
-				len = UnityEngine.Random.Range(float.Parse(lenRange[0]), float.Parse(lenRange[1]));
+				len = UnityEngine.Random.Range(float.Parse(lenRange[0], CultureInfo.InvariantCulture), float.Parse(lenRange[1], CultureInfo.InvariantCulture));
 			}
 			else
 			{
-				len = float.Parse(lenRange[0]);
+				len = float.Parse(lenRange[0], CultureInfo.InvariantCulture);
 			}
 
 			if(widRange.Length > 1)
 			{
-				wid = UnityEngine.Random.Range(float.Parse(widRange[0]), float.Parse(widRange[1]));
+				wid = UnityEngine.Random.Range(float.Parse(widRange[0], CultureInfo.InvariantCulture), float.Parse(widRange[1], CultureInfo.InvariantCulture));
 			}
 			else
 			{
-				wid = float.Parse(widRange[0]);
+				wid = float.Parse(widRange[0], CultureInfo.InvariantCulture);
 			}
 			
 
