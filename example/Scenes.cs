@@ -130,7 +130,7 @@ public static class Scenes
 		scoreboard.totalHighscore = Make("TotalHighscore", scoreboard.transform);
 		Text<TextMeshProUGUI>("TotalHighscoreLabel", scoreboard.totalHighscore.transform, "Menu.TotalHighscore");
 		scoreboard.totalHighscoreTextfield = Text<TextMeshProUGUI>("TotalHighscoreValue", scoreboard.totalHighscore.transform);
-		scoreboard.scoreImprovent = Text<TextMeshProUGUI>("ScoreImprovement", scoreboard.transform);
+		scoreboard.scoreImprovent = Text<TextMeshProUGUI>("ScoreImprovement", scoreboard.totalHighscore.transform);
 
 		InGameMenu inGameMenu = Make("InGameMenu", null, typeof(Canvas), typeof(DontDestroy)).AddComponent<InGameMenu>();
 		Button("Pause", inGameMenu.transform, inGameMenu.Pause);
