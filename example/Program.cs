@@ -7,4 +7,7 @@ var commands = new Commands(Console.Out);
 commands.Start(scene);
 string line;
 while ((line = Console.ReadLine()) != null)
-	commands.Run(line);
+{
+	try { commands.Run(line); }
+	catch (Exception e) { Console.WriteLine("'" + line + "' does not fit: " + e.Message); }
+}
