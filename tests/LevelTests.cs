@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using SimpleFramework;
 using UnityEngine;
@@ -73,6 +74,8 @@ public class LevelTests
 	[Fact]
 	public void BricksAreSpawnedRoundTheCentreWithinTheirRanges()
 	{
+		// Data.xml always writes a point, whatever the system's number format.
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		using var world = new World();
 		world.Play(5);
 		var bricks = World.Find<BrickContainer>().bricks;
@@ -149,6 +152,10 @@ public class LevelTests
 		world.Play(6);
 		world.Run("hit 0", "wait 5");
 		Assert.False(World.Find<BrickContainer>().bricks[0].GetComponent<BoxCollider2D>().enabled);
+
+		world.Play(7);
+		world.Run("hit 0", "hit 0", "wait 4.5");
+		Assert.Equal(0, LevelController.Instance.activeBricks);
 	}
 
 	[Fact]
@@ -201,7 +208,8 @@ public class LevelTests
 		Assert.Contains("TotalHighscoreValue: " + score, after);
 		Assert.Contains("ScoreImprovement: +" + score, after);
 
-		world.Run("tap Replay", "wait 1", "drag 180", "wait 1");
+		Assert.DoesNotContain("ScoreImprovement", world.Run("tap Replay", "wait 1", "show"));
+		world.Run("drag 180", "wait 1");
 		world.HitAll();
 		world.Run("wait 5");
 		Assert.Equal(score, World.Data.player.highscoreLevel[0]);

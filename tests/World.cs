@@ -16,6 +16,7 @@ public sealed class World : IDisposable
 	public readonly StringWriter Log = new StringWriter();
 	public readonly Commands Commands;
 	readonly string saveFolder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	int errorsBeforeRestart;
 
 	public World(string scene = "Boot", string language = "en", bool signInAccepted = true)
 	{
@@ -35,6 +36,7 @@ public sealed class World : IDisposable
 
 	public void Restart()
 	{
+		errorsBeforeRestart += Engine.errors;
 		Engine.Reset();
 		Commands.Start("Boot");
 	}
@@ -65,7 +67,7 @@ public sealed class World : IDisposable
 
 	public void Dispose()
 	{
-		int errors = Engine.errors;
+		int errors = errorsBeforeRestart + Engine.errors;
 		Engine.Reset();
 		if (Directory.Exists(saveFolder))
 			Directory.Delete(saveFolder, true);
