@@ -13,7 +13,6 @@ namespace Facebook.Unity
 	public interface IResult
 	{
 		string RawResult { get; }
-		bool Cancelled { get; }
 	}
 
 	public interface IShareResult : IResult { }
@@ -25,7 +24,6 @@ namespace Facebook.Unity
 	{
 		public Result(string raw) { RawResult = raw; }
 		public string RawResult { get; }
-		public bool Cancelled { get { return false; } }
 	}
 
 	public static class FB

@@ -21,7 +21,7 @@ namespace GooglePlayGames
 
 namespace GoogleMobileAds.Api
 {
-	public enum AdPosition { Top, Bottom }
+	public enum AdPosition { Top }
 
 	public class AdSize
 	{

@@ -215,11 +215,7 @@ namespace UnityEngine
 		public Quaternion rotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
 
-		public Transform parent
-		{
-			get { return parentValue; }
-			set { SetParent(value); }
-		}
+		public Transform parent { get { return parentValue; } }
 
 		public void SetParent(Transform parent) { SetParent(parent, true); }
 

@@ -87,7 +87,6 @@ namespace UnityEngine
 
 	public sealed class AudioClip : Object
 	{
-		public AudioClip() { }
 		public AudioClip(string name) { this.name = name; }
 	}
 
@@ -97,9 +96,8 @@ namespace UnityEngine
 		public float volume = 1f, pitch = 1f;
 		public bool loop, playOnAwake = true;
 		public Audio.AudioMixerGroup outputAudioMixerGroup;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 		public void PlayOneShot(AudioClip clip) { }
 	}
 

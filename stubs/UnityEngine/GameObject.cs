@@ -16,8 +16,6 @@ namespace UnityEngine
 		internal bool pendingAwake;
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
-
 		/// <summary>With typeof(RectTransform) among the types, the object's transform is a RectTransform.</summary>
 		public GameObject(string name, params Type[] components)
 		{
