@@ -5,7 +5,7 @@ using UnityEngine;
 namespace SimpleFramework
 {
 	/// <summary>
-	/// Holds the saved game data; reading it in Start is what starts the game.
+	/// Holds the saved game data, read in Awake; the event it raises in Start is what starts the game.
 	/// </summary>
 	public class GameDataController : MonoBehaviour
 	{
