@@ -12,7 +12,7 @@ public class MainCameraRig : MonoBehaviour {
 	/// as many clips as can be selected here.
 	/// </summary>
 	public string[] bgColors = new string[] { "#C1224301", "#6A812905", "#436ADB05", "#6A376305", "#24713A01", "#AA621501", "#CC4A6C05", "#59635C01", "#24477101", "#34343405" };
-	public string[] bgColorsStartMenu = new string[] { "#c02a50", "#8ea33f", "#5b85d8", "#603259", "#2a7b43", "#bb7c1f", "#ce6083", "#67726a", "#204066" };
+	public string[] bgColorsStartMenu = new string[] { "#c02a50", "#8ea33f", "#5b85d8", "#603259", "#2a7b43", "#bb7c1f", "#ce6083", "#67726a", "#204066", "#444444" };
 
 	public Color bgColor;
 	public Color bgColorStartMenu;
@@ -54,9 +54,9 @@ public class MainCameraRig : MonoBehaviour {
 		float interval = totalLevel / (bgColors.Length - 1);
 		int bgNumber = 0;
 		// The loop counts steps passed, e.g. interval 5 and level 12: 12 > 5 and 12 > 10 give
-		// bgNumber 2.
+		// bgNumber 2. It stops at the last colour, as a truncated interval can pass more steps.
 		foreach (string bgColor in bgColors) {
-			if (currentLevel > Mathf.RoundToInt (interval) * (bgNumber + 1)) {
+			if (bgNumber < bgColors.Length - 1 && currentLevel > Mathf.RoundToInt (interval) * (bgNumber + 1)) {
 				bgNumber++;
 			}
 		}
@@ -68,8 +68,6 @@ public class MainCameraRig : MonoBehaviour {
 		bgColor = newCol;
 		Camera.main.backgroundColor = newCol;
 
-		// bgColorsStartMenu holds one entry fewer than bgColors, so the highest bgNumber indexes
-		// past its end.
 		ColorUtility.TryParseHtmlString(bgColorsStartMenu[bgNumber], out newCol);
 		newCol.a = 1f;
 		bgColorStartMenu = newCol;

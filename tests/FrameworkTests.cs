@@ -52,6 +52,11 @@ public class FrameworkTests
 		Game.Controller.PauseToggle();
 		Assert.False(GameModel.isPaused);
 		Assert.Equal(1f, Time.timeScale);
+		Game.Controller.PauseToggle();
+		Game.Controller.LoadLevel("Game");
+		world.Run("wait 0.5");
+		Assert.False(GameModel.isPaused);
+		Assert.Equal(1f, Time.timeScale);
 
 		world.Run("key P");
 		Assert.Equal(0f, Time.timeScale);
@@ -82,6 +87,10 @@ public class FrameworkTests
 		World.Find<EventSystem>().Tap(World.Named("DialogTitle"));
 		Assert.Single(choices);
 		Assert.False(dialog.GetComponent<Canvas>().enabled);
+
+		Object.Destroy(dialog.gameObject);
+		world.Run("wait 0.1");
+		Assert.False(DialogWindow.Instance.GetComponent<Canvas>().enabled);
 	}
 
 	[Fact]

@@ -51,6 +51,14 @@ public class LevelTests
 		Assert.Equal(6, World.Find<BrickContainer>().bricks.Count);
 		world.Restart();
 		Assert.Equal(0, World.Data.player.level);
+
+		// Seventeen levels over nine steps make a truncated interval of 1, which passes ten steps.
+		var levels = World.Find<XMLData>().data.Levels[0].Level;
+		levels.AddRange(levels.GetRange(0, 7));
+		world.Play(16);
+		Assert.Contains("playbgm BGM9", world.Log.ToString());
+		ColorUtility.TryParseHtmlString("#444444", out Color lastStartMenuColor);
+		Assert.Equal(lastStartMenuColor.r, World.Find<MainCameraRig>().bgColorStartMenu.r, 3);
 	}
 
 	[Fact]

@@ -23,6 +23,24 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void StoppedMusicStaysStoppedUntilPlayedAgainAndNoClipFadesItOut()
+	{
+		using var world = new World();
+		SoundEngine sound = World.Find<SoundEngine>();
+		AudioSource[] sources = sound.GetComponentsInChildren<AudioSource>();
+		sound.StopBGM();
+		sound.VolumeBGM = 0.5f;
+		Assert.False(sources[1].isPlaying || sources[2].isPlaying);
+
+		sound.PlayBGM(Sounds.Instance.BGM[0]);
+		world.Run("wait 1");
+		Assert.True(sound.IsPlayingBGM && sources[2].isPlaying && sources[2].clip == Sounds.Instance.BGM[0]);
+		sound.PlayBGM();
+		world.Run("wait 1");
+		Assert.False(sources[2].isPlaying);
+	}
+
+	[Fact]
 	public void SignInLeaderboardAchievementsAndScoreReportFollowTheAnswer()
 	{
 		using var world = new World(signInAccepted: false);

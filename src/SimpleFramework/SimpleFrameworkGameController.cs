@@ -84,7 +84,7 @@ namespace SimpleFramework
 			Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 			//remember original width and height
-			if(Screen.orientation == ScreenOrientation.Portrait)
+			if(Screen.orientation == ScreenOrientation.Portrait || Screen.orientation == ScreenOrientation.PortraitUpsideDown)
 			{
 				GameModel.deviceNativeWidth = Screen.width;
 				GameModel.deviceNativeHeight = Screen.height;
@@ -201,7 +201,10 @@ namespace SimpleFramework
 			isLoadingScene = false;
 			isLoadingLevel = false;
 			GameModel.userInputEnabled = true;
-			// Any pause flag is cleared after a load, but Time.timeScale is left as it was.
+			// A load ends a pause; any other time scale, such as a clear's slow motion, is left as
+			// it was.
+			if(GameModel.isPaused)
+				Time.timeScale = 1f;
 			GameModel.isPaused = false;
 
 			// The in-animation uses the same effect index as the out-animation.

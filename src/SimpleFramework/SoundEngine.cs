@@ -57,12 +57,12 @@ namespace SimpleFramework
 				BGMAudio1.volume = value;
 				BGMAudio2.volume = value;
 
-				// A positive volume restarts the active music source, so raising the volume from 0
-				// resumes the music.
-				if(BGMAudioInUse == 1 && value > 0)
+				// A fade-in at volume 0 stops its source, so raising the volume resumes music that
+				// was asked for and not stopped.
+				if(BGMAudioInUse == 1 && value > 0 && isPlayingBGM && !BGMAudio1.isPlaying)
 					BGMAudio1.Play();
 
-				if(BGMAudioInUse == 2 && value > 0)
+				if(BGMAudioInUse == 2 && value > 0 && isPlayingBGM && !BGMAudio2.isPlaying)
 					BGMAudio2.Play();
 
 				volumeBGM = value;
@@ -135,12 +135,17 @@ namespace SimpleFramework
 		/// <param name='value'>Clip.</param>
 		public void PlayBGM(AudioClip value = null)
 		{
-			Debug.Log("playbgm " + value.name);
+			// No clip fades the music out to silence.
+			string clipName = value != null ? value.name : null;
+			Debug.Log("playbgm " + clipName);
 
 			// Asking for the track that is already playing does nothing, so the music is not
 			// restarted.
-			if(value.name == BGMCurrentlyPlayingName)
+			if(clipName == BGMCurrentlyPlayingName)
 				return;
+
+			// Fades still running would fight the new ones on the same source and never end.
+			StopAllCoroutines();
 
 			// The two sources take turns: the new clip goes on the idle one and fades in while the
 			// other fades out.
@@ -164,7 +169,7 @@ namespace SimpleFramework
 				FadeIn(BGMAudio1);
 			}
 
-			BGMCurrentlyPlayingName = value.name;
+			BGMCurrentlyPlayingName = clipName;
 			isPlayingBGM = true;
 		}
 
@@ -217,6 +222,7 @@ namespace SimpleFramework
 			
 			BGMAudio1.Stop();
 			BGMAudio2.Stop();
+			BGMCurrentlyPlayingName = null;
 
             isPlayingBGM = false;
 		}

@@ -110,6 +110,12 @@ namespace UnityEngine
 				c.done = true;
 		}
 
+		public void StopAllCoroutines()
+		{
+			foreach (Coroutine c in Engine.coroutines.Where(c => c.owner == this))
+				c.done = true;
+		}
+
 		public void Invoke(string methodName, float time)
 		{
 			Engine.invokes.Add((this, methodName, Time.time + time));

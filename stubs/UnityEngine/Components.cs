@@ -96,8 +96,9 @@ namespace UnityEngine
 		public float volume = 1f, pitch = 1f;
 		public bool loop, playOnAwake = true;
 		public Audio.AudioMixerGroup outputAudioMixerGroup;
-		public void Play() { }
-		public void Stop() { }
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
 		public void PlayOneShot(AudioClip clip) { }
 	}
 

@@ -35,7 +35,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum ScreenOrientation { Portrait, LandscapeLeft }
+	public enum ScreenOrientation { Portrait, PortraitUpsideDown, LandscapeLeft }
 
 	public static class SleepTimeout
 	{

@@ -36,7 +36,8 @@ namespace SimpleFramework.UI
 		{
 			get
 			{ 
-				// Uses an instance from the scene, or else a new object kept across scene loads.
+				// Uses an instance from the scene, or else a new object with its Canvas, kept across
+				// scene loads.
 				if (instance == null) 
 				{
 					// search for possible instance
@@ -44,7 +45,7 @@ namespace SimpleFramework.UI
 					// if no instance found; create one
 					if (instance == null) 
 					{
-						GameObject go = new GameObject("DialogWindow");
+						GameObject go = new GameObject("DialogWindow", typeof(Canvas));
 						DontDestroyOnLoad(go);
 						instance = go.AddComponent<DialogWindow>();
 					}
