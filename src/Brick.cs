@@ -160,7 +160,7 @@ public class Brick : MonoBehaviour
 		foreach(ParticleSystem c in systems)
 		{
 			c.Stop();
-			Destroy(c);
+			Destroy(c.gameObject);
 		}
 		
 	}

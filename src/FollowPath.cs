@@ -115,9 +115,9 @@ public class FollowPath : MonoBehaviour, ITriggerable
 		}
 
 		//check start index
-		if(startIndex > definedLoops[0].pathDefinition.path.Count)
+		if(startIndex >= definedLoops[0].pathDefinition.path.Count)
 		{
-			startIndex = definedLoops[0].pathDefinition.path.Count;
+			startIndex = definedLoops[0].pathDefinition.path.Count - 1;
 		}
 
 		//move to starting point

@@ -4,6 +4,7 @@ using System.Collections;
 public class LevelButtonPlay : MonoBehaviour
 {
 	private Vector3 startScale;
+	private Coroutine animateIdle;
 	
 	void Start ()
 	{
@@ -12,14 +13,14 @@ public class LevelButtonPlay : MonoBehaviour
 
 	void OnEnable()
 	{
-		StartCoroutine( AnimateIdle());
+		animateIdle = StartCoroutine( AnimateIdle());
 	}
 
 	void OnDisable()
 	{
 		// The original start scale is captured in Start, so the pulse always eases back to the
 		// authored size.
-		StopCoroutine( AnimateIdle());
+		StopCoroutine( animateIdle);
 	}
 
 	/// <summary>

@@ -67,7 +67,8 @@ public class LocalizedFonts : MonoBehaviour
 		if(!fontIsAlreadyAdded)
 		{
 			TMP_FontAsset asset = Resources.Load(fontName, typeof(TMP_FontAsset)) as TMP_FontAsset;
-			fonts.Add(asset);
+			if(asset != null)
+				fonts.Add(asset);
 		}
 	}
 

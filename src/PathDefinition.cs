@@ -24,6 +24,8 @@ public class PathDefinition : MonoBehaviour
 			if(path[i-1] == null || path[i] == null)
 			{
 				RebuildPath();
+				// The rebuilt path may be shorter; it is drawn on the next call.
+				return;
 			}
 
 			Gizmos.DrawLine(path[i-1].position, path[i].position);

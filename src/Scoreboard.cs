@@ -158,6 +158,7 @@ public class Scoreboard : MonoBehaviour {
 	}
 
 	void OnDestroy(){
+		Game.Controller.OnGameEvent -= OnGameEventHandler;
 		Game.Controller.OnStateChange -= HandleOnStateChange;
 	}
 }

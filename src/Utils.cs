@@ -6,7 +6,7 @@ public class Utils : MonoBehaviour
     {
 		int objLayerMask = (1 << obj.layer);
 		// The brackets are needed because & binds more loosely than >.
-		if ((layerMask.value & objLayerMask) > 0)  // Extra round brackets required!
+		if ((layerMask.value & objLayerMask) != 0)  // Extra round brackets required!
 			return true;
 		else
 			return false;
