@@ -75,8 +75,7 @@ namespace UnityEngine
 				onEnableCalled = false;
 				Engine.Call(this, "OnDisable");
 			}
-			foreach (Coroutine c in Engine.coroutines.Where(c => c.owner == this))
-				c.done = true;
+			StopAllCoroutines();
 		}
 
 		public Coroutine StartCoroutine(IEnumerator routine)
