@@ -149,7 +149,7 @@ public class Brick : MonoBehaviour
 		}
 		
 		// This dark colour marks an untouched brick. Translucent white marks an inactive one.
-		sr.color = (Color32)new Color32(5,14,48,255);
+		sr.color = new Color32(5,14,48,255);
 		sr.enabled = true;
 		GetComponent<BoxCollider2D>().enabled = true;
 		touched = false;

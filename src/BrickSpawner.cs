@@ -44,7 +44,7 @@ public class BrickSpawner : MonoBehaviour
 			Vector3 pos = RandomCircle(center, radius, angle);
 	
 
-			Brick b = Instantiate(prefab, pos, Quaternion.identity) as Brick;
+			Brick b = Instantiate(prefab, pos, Quaternion.identity);
 			b.xmlData = xmlData;
 
 			string[] lenRange = xmlData.BrickLength.Split(char.Parse("-"));
@@ -97,11 +97,10 @@ public class BrickSpawner : MonoBehaviour
 	/// <summary>
 	/// The angle runs clockwise from +y, since x uses sin and y uses cos.
 	/// </summary>
-	Vector3 RandomCircle ( Vector3 center, float radius, int a  ){
-		float ang = a;
+	Vector3 RandomCircle ( Vector3 center, float radius, int angle  ){
 		Vector3 pos;
-		pos.x = center.x + radius * Mathf.Sin(ang * Mathf.Deg2Rad);
-		pos.y = center.y + radius * Mathf.Cos(ang * Mathf.Deg2Rad);
+		pos.x = center.x + radius * Mathf.Sin(angle * Mathf.Deg2Rad);
+		pos.y = center.y + radius * Mathf.Cos(angle * Mathf.Deg2Rad);
 		pos.z = center.z;
 		return pos;
 	}

@@ -21,7 +21,7 @@ public class CharacterEyes : MonoBehaviour
 	{
 		while(idleBlink)
 		{
-			yield return new WaitForSeconds((float)Random.Range(1,8));
+			yield return new WaitForSeconds(Random.Range(1,8));
 			Blink();
 			yield return new WaitForSeconds(0.2f);
 		}

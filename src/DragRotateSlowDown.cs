@@ -88,7 +88,7 @@ public class DragRotateSlowDown : MonoBehaviour
             theSpeed = new Vector3(-Input.GetAxis("Mouse X"),Input.GetAxis("Mouse Y"),0);
 			avgSpeed = Vector3.Lerp(avgSpeed, theSpeed, Time.deltaTime * 5);
 			// Degrees per frame, kept as momentum after release.
-			rotationSpeed = (curAngle - prevAngle) * 1f;
+			rotationSpeed = curAngle - prevAngle;
 			prevAngle = curAngle;
 
         } 
@@ -128,11 +128,9 @@ public class DragRotateSlowDown : MonoBehaviour
 
 		float angle = Quaternion.Angle (prevRotation, transform.rotation);
 
-		float a = angle;
-		
-		if(a < 0) a *= -1;
+		if(angle < 0) angle *= -1;
 		// Any turning costs 0.2 per degree, so a full turn adds 72 to DeductedScore.
-		energy += a * 0.2f;
+		energy += angle * 0.2f;
 		
 		if(energy > 0)
 			LevelController.Instance.scoreboard.DeductedScore = (int)energy;

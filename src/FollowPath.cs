@@ -67,7 +67,7 @@ public class FollowPath : MonoBehaviour, ITriggerable
 		{
 			for(int i = 0; i < additionalInstances; i++)
 			{
-				GameObject go = Instantiate(this.gameObject) as GameObject;
+				GameObject go = Instantiate(this.gameObject);
 
 				FollowPath followPath = go.GetComponent<FollowPath>();
 				followPath.additionalInstances = 0;
@@ -121,7 +121,7 @@ public class FollowPath : MonoBehaviour, ITriggerable
 		}
 
 		//move to starting point
-		transform.position = ((PathDefinition)definedLoops[0].pathDefinition).path[startIndex].position;
+		transform.position = definedLoops[0].pathDefinition.path[startIndex].position;
 
 		//start moving to target
 		if(autoPlay)
@@ -147,7 +147,7 @@ public class FollowPath : MonoBehaviour, ITriggerable
 	/// </summary>
 	private void MoveToTarget()
 	{
-		PathDefinition pathDefinition = (PathDefinition)definedLoops[loopIndex].pathDefinition;
+		PathDefinition pathDefinition = definedLoops[loopIndex].pathDefinition;
 
 		if(pathDefinition == null)
 		{
@@ -266,7 +266,7 @@ public class FollowPath : MonoBehaviour, ITriggerable
 				// Loop mode restarts the next path from point 0 moving forward.
 				index = 1;
 				direction = 1;
-				transform.position = ((PathDefinition)definedLoops[loopIndex].pathDefinition).path[0].position;
+				transform.position = definedLoops[loopIndex].pathDefinition.path[0].position;
 				MoveToTarget();
 				break;
 		}

@@ -87,7 +87,6 @@ public class Scoreboard : MonoBehaviour {
 	}
 
 	public void Invalidate(){
-		int currentLevel = SimpleFramework.GameDataController.Instance.gameData.player.level;
 		switch (Game.Controller.GameState) {
 			case GameState.START:
                 totalHighscore.SetActive(true);
@@ -113,7 +112,7 @@ public class Scoreboard : MonoBehaviour {
 				LeanTween.cancel (panel1);
                 // Moves the panel to y = 110 during play, keeping the stored start x; START moves
                 // it back to the stored position.
-                LeanTween.move(panel1.GetComponent<RectTransform>(), (Vector3)new Vector2(panel1StartPos.x, 110f), 0.4f).setIgnoreTimeScale(true).setEase(LeanTweenType.easeInOutQuad);
+                LeanTween.move(panel1.GetComponent<RectTransform>(), new Vector2(panel1StartPos.x, 110f), 0.4f).setIgnoreTimeScale(true).setEase(LeanTweenType.easeInOutQuad);
                 break;
 		}
 	}

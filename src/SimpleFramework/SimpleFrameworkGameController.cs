@@ -158,7 +158,7 @@ namespace SimpleFramework
 				SceneTransitionEffects.Instance.AnimateOut(effectIndex);
 				// Waits in real time, so the out-animation still finishes when Time.timeScale is 0
 				// during a pause.
-				float delay = SceneTransitionEffects.Instance.effects[effectIndex].GetComponent<ISceneTransitionEffect>().AnimateOutTime + 0f;
+				float delay = SceneTransitionEffects.Instance.effects[effectIndex].GetComponent<ISceneTransitionEffect>().AnimateOutTime;
 				yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(delay));
 			}
 			

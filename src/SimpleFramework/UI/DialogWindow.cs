@@ -83,7 +83,7 @@ namespace SimpleFramework.UI
 				// if needed create more buttons
 				while(prefabButtons.Count < buttons.Length)
 				{
-					GameObject newPrefabButton = Instantiate(prefabButton) as GameObject;
+					GameObject newPrefabButton = Instantiate(prefabButton);
 					newPrefabButton.transform.SetParent(buttonsHolder.transform);
 					// SetParent keeps world scale by default, which can change local scale under a
 					// scaled canvas.

@@ -23,7 +23,7 @@ namespace SmartLocalization.Editor
 
 			// Leaves only the effect part of the material name, e.g. "Arial Outline (Instance)"
 			// with font "Arial" gives " Outline".
-			defaultFontMaterialEffectName = textObject.fontMaterial.name.Replace(defaultFontName.ToString(), string.Empty);
+			defaultFontMaterialEffectName = textObject.fontMaterial.name.Replace(defaultFontName, string.Empty);
 			defaultFontMaterialEffectName = defaultFontMaterialEffectName.Replace(" (Instance)", string.Empty);
 		}
 
