@@ -175,30 +175,30 @@ public class SwipeGesture : MonoBehaviour
             // The direction comes from this step alone; the angle computed below is not used in
             // the result.
             direction = fingerTouchPos - fingerLastPos;
-            float verticalAngle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
-            if (verticalAngle < 0)
+            float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
+            if (angle < 0)
             {
-                verticalAngle += 360;
+                angle += 360;
             }
-            if (verticalAngle > 360)
+            if (angle > 360)
             {
-                verticalAngle -= 360;
+                angle -= 360;
             }
 
-            Vector2 direction2 = Vector2.zero;
+            Vector2 axisDirection = Vector2.zero;
             // The dominant axis decides; equal magnitudes fall to the vertical branch.
             if (Mathf.Abs(direction.x) > Mathf.Abs(direction.y))
             {
-                direction2 = Vector2.right * Mathf.Sign(direction.x);
+                axisDirection = Vector2.right * Mathf.Sign(direction.x);
             }
             else
             {
-                direction2 = Vector2.up * Mathf.Sign(direction.y);
+                axisDirection = Vector2.up * Mathf.Sign(direction.y);
             }
            
-            if (direction2.x != 0)
+            if (axisDirection.x != 0)
             {
-                if (direction2.x > 0)
+                if (axisDirection.x > 0)
                 {
                     if (OnSwipe != null) OnSwipe(SwipeDirection.RIGHT);
                     return SwipeDirection.RIGHT;
@@ -209,9 +209,9 @@ public class SwipeGesture : MonoBehaviour
                     return SwipeDirection.LEFT;
                 }
             }
-            else if (direction2.y != 0)
+            else if (axisDirection.y != 0)
             {
-                if (direction2.y > 0)
+                if (axisDirection.y > 0)
                 {
                     if (OnSwipe != null) OnSwipe(SwipeDirection.UP);
                     return SwipeDirection.UP;
